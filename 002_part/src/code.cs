@@ -19,6 +19,39 @@ namespace Dorbebex.Test {
 		EventHandler        m_UpdateRequestCache;
 
 
+		public void Init(HttpApplication context) {
+			m_context = context;
+
+			// Add event handlers
+			m_acquireRequestState       = new EventHandler(OnAcquireRequestState);
+			m_authenticateRequest       = new EventHandler(OnAuthenticateRequest);
+			m_authorizeRequest          = new EventHandler(OnAuthorizeRequest);
+			m_beginRequest              = new EventHandler(OnBeginRequest);
+			m_endRequest                = new EventHandler(OnEndRequest);
+			m_error                     = new EventHandler(OnError);
+			m_PostRequestHandlerExecute = new EventHandler(OnPostRequestHandlerExecute);
+			m_PreRequestHandlerExecute  = new EventHandler(OnPreRequestHandlerExecute);
+			m_PreSendRequestContent     = new EventHandler(OnPreSendRequestContent);
+			m_PreSendRequestHeaders     = new EventHandler(OnPreSendRequestHeaders);
+			m_ReleaseRequestState       = new EventHandler(OnReleaseRequestState);
+			m_ResolveRequestCache       = new EventHandler(OnResolveRequestCache);
+			m_UpdateRequestCache        = new EventHandler(OnUpdateRequestCache);
+
+			m_context.AcquireRequestState += m_acquireRequestState		;
+			m_context.AuthenticateRequest += m_authenticateRequest		;
+			m_context.AuthorizeRequest    += m_authorizeRequest			;
+			m_context.BeginRequest	      += m_beginRequest				;
+			m_context.EndRequest	      += m_endRequest				;
+			m_context.Error               += m_error		            ;
+			m_context.PostRequestHandlerExecute  += m_PostRequestHandlerExecute;
+			m_context.PreRequestHandlerExecute   += m_PreRequestHandlerExecute ;
+			m_context.PreSendRequestContent      += m_PreSendRequestContent    ;
+			m_context.PreSendRequestHeaders	     += m_PreSendRequestHeaders    ;
+			m_context.ReleaseRequestState        += m_ReleaseRequestState      ;
+			m_context.ResolveRequestCache        += m_ResolveRequestCache      ;
+			m_context.UpdateRequestCache         += m_UpdateRequestCache       ;
+		}
+
 		public void Dispose() {
 			// Remove event handlers
 			m_context.AcquireRequestState -= m_acquireRequestState		;

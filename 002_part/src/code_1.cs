@@ -6,6 +6,14 @@ namespace Dorbebex.Test {
 		HttpApplication		m_context;
 		EventHandler		m_beginRequest;
 
+		public void Init(HttpApplication context) {
+			m_context = context;
+
+			// Add event handlers
+			m_beginRequest = new EventHandler(OnBeginRequest);
+			m_context.BeginRequest	            += m_beginRequest;
+		}
+
 		public void Dispose() {
 			System.Diagnostics.EventLog.WriteEntry("Dorbebex.Test.HttpModule_Dispose","");
 
