@@ -59,6 +59,12 @@ OrderHttpModule_OnEndRequest|" ] || return 1
 }
 check modules_log_pipeline_events_in_order
 
+geometry_service_calculates_distance() {
+	curl -s -H 'Content-Type: text/xml; charset=utf-8' -H 'SOAPAction: "urn:geometry#CalcDistance"' $url/GeometryService.asmx --data '<soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/"><soap:Body><g:CalcDistance xmlns:g="urn:geometry"><dest><x>4</x><y>6</y></dest><orig><x>1</x><y>2</y></orig></g:CalcDistance></soap:Body></soap:Envelope>' | grep -q '<return xmlns="">5</return>' &&
+		curl -sf $url/GeometryService.wsdl | grep -q '<binding name="GeometrySoapBinding"'
+}
+check geometry_service_calculates_distance
+
 [ $fail = 0 ] || cat "$out"
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
