@@ -65,6 +65,13 @@ geometry_service_calculates_distance() {
 }
 check geometry_service_calculates_distance
 
+handler_serves_company_pages() {
+	local n=$(next)
+	curl -sf $url/acme/Default.htm | grep -q '<h1>acme</h1>' && entries $n | grep -qx 'HttpHandlerProcessRequest|/acme/Default.htm' &&
+		[ "$(status /acme/Nope.htm)" = 404 ]
+}
+check handler_serves_company_pages
+
 [ $fail = 0 ] || cat "$out"
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
