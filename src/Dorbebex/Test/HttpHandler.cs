@@ -7,19 +7,19 @@ namespace Dorbebex.Test {
 			System.Diagnostics.EventLog.WriteEntry(base.GetType().Name + "ProcessRequest", context.Request.Path);
 
 			string path = context.Request.Path;
-			int args = path.LastIndexOf('/');
-			int i = path.LastIndexOf('/', args-1);
-			string cPath = path.Substring(0, i);
-			string fileName = path.Substring(i+1, path.Length-i-1);
+			int lastSlash = path.LastIndexOf('/');
+			int companySlash = path.LastIndexOf('/', lastSlash-1);
+			string basePath = path.Substring(0, companySlash);
+			string companyPage = path.Substring(companySlash+1, path.Length-companySlash-1);
 
-			string[] rgs = fileName.Split('/');
-			string company = rgs[0];
-			string cfClosedApp = rgs[1];
+			string[] parts = companyPage.Split('/');
+			string company = parts[0];
+			string page = parts[1];
 
-			cfClosedApp = System.IO.Path.GetFileNameWithoutExtension(cfClosedApp);
+			page = System.IO.Path.GetFileNameWithoutExtension(page);
 
 			context.Items.Add("company", company);
-			context.Server.Transfer(cPath + "/" + cfClosedApp + ".aspx");
+			context.Server.Transfer(basePath + "/" + page + ".aspx");
 		}
 
 		public bool IsReusable {
