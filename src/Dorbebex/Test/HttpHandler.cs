@@ -4,7 +4,7 @@ using System.Web;
 namespace Dorbebex.Test {
 	public class HttpHandler : IHttpHandler {
 		public void ProcessRequest(HttpContext context) {
-			System.Diagnostics.EventLog.WriteEntry(base.GetType().Name + "ProcessRequest", context.Request.Path);
+			System.Diagnostics.EventLog.WriteEntry(GetType().Name + "ProcessRequest", context.Request.Path);
 
 			string path = context.Request.Path;
 			int lastSlash = path.LastIndexOf('/');
