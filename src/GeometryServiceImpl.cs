@@ -12,6 +12,6 @@ public class GeometryServiceImpl : GeometryService {
     [System.Web.Services.Protocols.SoapDocumentMethodAttribute("urn:geometry#CalcDistance", Binding="GeometrySoapBinding", RequestNamespace="urn:geometry", ResponseNamespace="urn:geometry", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
     [return: System.Xml.Serialization.XmlElementAttribute("return", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
     public override double CalcDistance([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] Point dest, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] Point orig) {
-        return System.Math.Sqrt((Math.Pow((dest.x - orig.x), 2))+(Math.Pow((dest.y - orig.y), 2)));
+        return Math.Sqrt(Math.Pow(dest.x - orig.x, 2) + Math.Pow(dest.y - orig.y, 2));
     }
 }
